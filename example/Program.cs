@@ -22,9 +22,10 @@ while ( ( line = Console.ReadLine() ) != null )
     string value = parts.Length > 1 ? parts[1] : "";
     uint join;
     ushort number;
-    if ( uint.TryParse( parts[0], out join ) && module.m_StringInputList.TryGetValue( join, out BufferInput buffer ) )
+    bool isJoin = uint.TryParse( parts[0], out join );
+    if ( isJoin && module.m_StringInputList.TryGetValue( join, out BufferInput buffer ) )
         buffer.Append( value );
-    else if ( !uint.TryParse( parts[0], out join ) || !module.m_AnalogInputList.TryGetValue( join, out AnalogInput input ) )
+    else if ( !isJoin || !module.m_AnalogInputList.TryGetValue( join, out AnalogInput input ) )
         Console.Error.WriteLine( "no input holds join " + parts[0] );
     else if ( !ushort.TryParse( value, out number ) )
         Console.Error.WriteLine( "input " + join + " takes a number from 0 to 65535, not '" + value + "'" );
