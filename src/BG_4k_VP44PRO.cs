@@ -78,19 +78,19 @@ namespace UserModule_BG_4K_VP44PRO
             {
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 // SERIAL_DATA is a new local on every call, so it holds only what RX_MATRIX holds
-                // at this point. Nothing carries over between events.
+                // when it is read after the delays. Nothing carries over between events.
                 CrestronString SERIAL_DATA = new CrestronString( CrestronStringEncoding.eEncodingASCII, 65534, this );
                 CrestronString MATRIX_OUTPUT = new CrestronString( CrestronStringEncoding.eEncodingASCII, 65534, this );
                 ushort POS = 0;
                 
                 __context__.SourceCodeLine = 171;
-                SERIAL_DATA  .UpdateValue ( SERIAL_DATA + RX_MATRIX  ) ; 
-                __context__.SourceCodeLine = 172;
                 // The two delays give the rest of a reply time to reach RX_MATRIX before it is
-                // searched. Removing them risks cutting off the report of the outputs.
+                // read. Removing them risks cutting off the report of the outputs.
+                Functions.Delay (  (int) ( 100 ) ) ; 
+                __context__.SourceCodeLine = 172;
                 Functions.Delay (  (int) ( 100 ) ) ; 
                 __context__.SourceCodeLine = 173;
-                Functions.Delay (  (int) ( 100 ) ) ; 
+                SERIAL_DATA  .UpdateValue ( SERIAL_DATA + RX_MATRIX  ) ; 
                 __context__.SourceCodeLine = 174;
                 // Find returns the 1-based position of "Output" in SERIAL_DATA. That position is
                 // where the extract sent to TO_SIO starts.

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Crestron.Logos.SplusObjects;
 using UserModule_BG_4K_VP44PRO;
 using Xunit;
@@ -61,6 +63,11 @@ public class ModuleTests
     {
         Reply( "OK\r\nOutput 1: In 2" );
         Assert.Equal( new[] { "Output 1: In 2" }, TO_SIO );
+        // The rest of a reply arrives while the module waits on its first piece.
+        Task rest = Task.Run( () => { Thread.Sleep( 1000 ); Reply( "put 2: In 3" ); } );
+        Reply( "OK\r\nOut" );
+        rest.Wait();
+        Assert.Equal( "Output 2: In 3", TO_SIO[1] );
     }
 
     [Fact]
