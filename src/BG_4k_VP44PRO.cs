@@ -86,9 +86,9 @@ namespace UserModule_BG_4K_VP44PRO
                 __context__.SourceCodeLine = 171;
                 // The two delays give the rest of a reply time to reach RX_MATRIX before it is
                 // read. Removing them risks cutting off the report of the outputs.
-                Functions.Delay (  (int) ( 100 ) ) ; 
+                Functions.Delay ( 100 ) ; 
                 __context__.SourceCodeLine = 172;
-                Functions.Delay (  (int) ( 100 ) ) ; 
+                Functions.Delay ( 100 ) ; 
                 __context__.SourceCodeLine = 173;
                 SERIAL_DATA  .UpdateValue ( SERIAL_DATA + RX_MATRIX  ) ; 
                 __context__.SourceCodeLine = 174;
@@ -98,7 +98,7 @@ namespace UserModule_BG_4K_VP44PRO
                 __context__.SourceCodeLine = 175;
                 // At most 100 characters are taken from the match. For example, with "Output" at
                 // position 12, characters 12 to 111 are sent on.
-                MATRIX_OUTPUT  .UpdateValue ( Functions.Mid ( SERIAL_DATA ,  (int) ( POS ) ,  (int) ( 100 ) )  ) ; 
+                MATRIX_OUTPUT  .UpdateValue ( Functions.Mid ( SERIAL_DATA , POS , 100 )  ) ; 
                 __context__.SourceCodeLine = 177;
                 TO_SIO  .UpdateValue ( MATRIX_OUTPUT  ) ; 
                 __context__.SourceCodeLine = 179;
@@ -128,7 +128,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             
             __context__.SourceCodeLine = 191;
-            MakeString ( mode , "{0:d}", (ushort)CLEAR_PRESET_MODE.UshortValue) ; 
+            MakeString ( mode , "{0:d}", CLEAR_PRESET_MODE.UshortValue) ; 
             __context__.SourceCodeLine = 192;
             // For example, a value of 3 sends "#preset mode3 exe=0".
             TX_MATRIX  .UpdateValue ( "#preset mode" + mode + " exe=0"  ) ; 
@@ -155,7 +155,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             
             __context__.SourceCodeLine = 202;
-            MakeString ( mode , "{0:d}", (ushort)STORE_PRESET_MODE.UshortValue) ; 
+            MakeString ( mode , "{0:d}", STORE_PRESET_MODE.UshortValue) ; 
             __context__.SourceCodeLine = 203;
             TX_MATRIX  .UpdateValue ( "#preset mode" + mode + " exe=1"  ) ; 
             
@@ -180,7 +180,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             
             __context__.SourceCodeLine = 212;
-            MakeString ( mode , "{0:d}", (ushort)RECALL_PRESET_MODE.UshortValue) ; 
+            MakeString ( mode , "{0:d}", RECALL_PRESET_MODE.UshortValue) ; 
             __context__.SourceCodeLine = 213;
             TX_MATRIX  .UpdateValue ( "#preset mode" + mode + " exe=2"  ) ; 
             
@@ -206,7 +206,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             
             __context__.SourceCodeLine = 222;
-            MakeString ( scene , "{0:d}", (ushort)CLEAR_PRESET_SCENE.UshortValue) ; 
+            MakeString ( scene , "{0:d}", CLEAR_PRESET_SCENE.UshortValue) ; 
             __context__.SourceCodeLine = 223;
             TX_MATRIX  .UpdateValue ( "#preset scene" + scene + " exe=0"  ) ; 
             
@@ -231,7 +231,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             
             __context__.SourceCodeLine = 234;
-            MakeString ( scene , "{0:d}", (ushort)STORE_PRESET_SCENE.UshortValue) ; 
+            MakeString ( scene , "{0:d}", STORE_PRESET_SCENE.UshortValue) ; 
             __context__.SourceCodeLine = 235;
             TX_MATRIX  .UpdateValue ( "#preset scene" + scene + " exe=1"  ) ; 
             
@@ -256,7 +256,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             
             __context__.SourceCodeLine = 246;
-            MakeString ( scene , "{0:d}", (ushort)RECALL_PRESET_SCENE.UshortValue) ; 
+            MakeString ( scene , "{0:d}", RECALL_PRESET_SCENE.UshortValue) ; 
             __context__.SourceCodeLine = 247;
             TX_MATRIX  .UpdateValue ( "#preset scene" + scene + " exe=2"  ) ; 
             
@@ -299,7 +299,7 @@ namespace UserModule_BG_4K_VP44PRO
             else 
                 {
                 __context__.SourceCodeLine = 259;
-                OUT  .UpdateValue ( Functions.ItoA (  (int) ( (CHANGE_OUT - 1) ) )  ) ; 
+                OUT  .UpdateValue ( Functions.ItoA ( CHANGE_OUT - 1 )  ) ; 
                 }
             
             __context__.SourceCodeLine = 260;
@@ -308,7 +308,7 @@ namespace UserModule_BG_4K_VP44PRO
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (OUTPUT[ CHANGE_OUT ] .UshortValue < 1) ))  ) ) 
                 {
                 __context__.SourceCodeLine = 260;
-                SOURCE  .UpdateValue ( "0" + Functions.ItoA (  (int) ( OUTPUT[ CHANGE_OUT ]  .UshortValue ) )  ) ; 
+                SOURCE  .UpdateValue ( "0" + Functions.ItoA ( OUTPUT[ CHANGE_OUT ]  .UshortValue )  ) ; 
                 }
             
             else 
@@ -323,7 +323,7 @@ namespace UserModule_BG_4K_VP44PRO
                 else 
                     {
                     __context__.SourceCodeLine = 262;
-                    SOURCE  .UpdateValue ( Functions.ItoA (  (int) ( OUTPUT[ CHANGE_OUT ]  .UshortValue ) )  ) ; 
+                    SOURCE  .UpdateValue ( Functions.ItoA ( OUTPUT[ CHANGE_OUT ]  .UshortValue )  ) ; 
                     }
                 
                 }
@@ -354,7 +354,7 @@ namespace UserModule_BG_4K_VP44PRO
             
             __context__.SourceCodeLine = 272;
             // SOURCE holds one character, so the source value is meant to be a single digit.
-            MakeString ( SOURCE , "{0:d}", (ushort)ALL_OUTPUT.UshortValue) ; 
+            MakeString ( SOURCE , "{0:d}", ALL_OUTPUT.UshortValue) ; 
             __context__.SourceCodeLine = 273;
             // For example, a value of 4 sends "#video_d out255 matrix=4".
             TX_MATRIX  .UpdateValue ( "#video_d out255 matrix=" + SOURCE  ) ; 
