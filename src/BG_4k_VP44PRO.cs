@@ -70,7 +70,7 @@ namespace UserModule_BG_4K_VP44PRO
         /// passed to TO_SIO, and RX_MATRIX is cleared once it has been read, so each reply is
         /// parsed on its own.
         /// </summary>
-        object RX_MATRIX_OnChange_0 ( Object __EventInfo__ )
+        object RX_MATRIX_OnChange ( Object __EventInfo__ )
         
             { 
             SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -116,7 +116,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// <summary>
     /// Clears a mode preset. In the preset commands, exe=0 clears, exe=1 stores and exe=2 recalls.
     /// </summary>
-    object CLEAR_PRESET_MODE_OnChange_1 ( Object __EventInfo__ )
+    object CLEAR_PRESET_MODE_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -144,7 +144,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// Stores the current state as a mode preset, for example "#preset mode3 exe=1" for a value of
     /// 3.
     /// </summary>
-    object STORE_PRESET_MODE_OnChange_2 ( Object __EventInfo__ )
+    object STORE_PRESET_MODE_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -169,7 +169,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// <summary>
     /// Recalls a mode preset, for example "#preset mode3 exe=2" for a value of 3.
     /// </summary>
-    object RECALL_PRESET_MODE_OnChange_3 ( Object __EventInfo__ )
+    object RECALL_PRESET_MODE_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -195,7 +195,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// Clears a scene preset, for example "#preset scene5 exe=0" for a value of 5. As with modes,
     /// the number is at most two digits.
     /// </summary>
-    object CLEAR_PRESET_SCENE_OnChange_4 ( Object __EventInfo__ )
+    object CLEAR_PRESET_SCENE_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -220,7 +220,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// <summary>
     /// Stores a scene preset, for example "#preset scene5 exe=1" for a value of 5.
     /// </summary>
-    object STORE_PRESET_SCENE_OnChange_5 ( Object __EventInfo__ )
+    object STORE_PRESET_SCENE_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -245,7 +245,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// <summary>
     /// Recalls a scene preset, for example "#preset scene5 exe=2" for a value of 5.
     /// </summary>
-    object RECALL_PRESET_SCENE_OnChange_6 ( Object __EventInfo__ )
+    object RECALL_PRESET_SCENE_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -271,7 +271,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// Routes one source to one output. The OUTPUT array is 1-based with four entries, and the
     /// entry that changed picks the output. The value on that entry picks the source.
     /// </summary>
-    object OUTPUT_OnChange_7 ( Object __EventInfo__ )
+    object OUTPUT_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -342,7 +342,7 @@ namespace UserModule_BG_4K_VP44PRO
     /// <summary>
     /// Routes one source to every output in a single command. "out255" stands for all outputs.
     /// </summary>
-    object ALL_OUTPUT_OnChange_8 ( Object __EventInfo__ )
+    object ALL_OUTPUT_OnChange ( Object __EventInfo__ )
     
         { 
         SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
@@ -417,19 +417,19 @@ namespace UserModule_BG_4K_VP44PRO
         RX_MATRIX = new BufferInput( RX_MATRIX__AnalogSerialInput__, 255, this );
         m_StringInputList.Add( RX_MATRIX__AnalogSerialInput__, RX_MATRIX );
         
-        RX_MATRIX.OnSerialChange.Add( new InputChangeHandlerWrapper( RX_MATRIX_OnChange_0, false ) );
-        CLEAR_PRESET_MODE.OnAnalogChange.Add( new InputChangeHandlerWrapper( CLEAR_PRESET_MODE_OnChange_1, false ) );
-        STORE_PRESET_MODE.OnAnalogChange.Add( new InputChangeHandlerWrapper( STORE_PRESET_MODE_OnChange_2, false ) );
-        RECALL_PRESET_MODE.OnAnalogChange.Add( new InputChangeHandlerWrapper( RECALL_PRESET_MODE_OnChange_3, false ) );
-        CLEAR_PRESET_SCENE.OnAnalogChange.Add( new InputChangeHandlerWrapper( CLEAR_PRESET_SCENE_OnChange_4, false ) );
-        STORE_PRESET_SCENE.OnAnalogChange.Add( new InputChangeHandlerWrapper( STORE_PRESET_SCENE_OnChange_5, false ) );
-        RECALL_PRESET_SCENE.OnAnalogChange.Add( new InputChangeHandlerWrapper( RECALL_PRESET_SCENE_OnChange_6, false ) );
+        RX_MATRIX.OnSerialChange.Add( new InputChangeHandlerWrapper( RX_MATRIX_OnChange, false ) );
+        CLEAR_PRESET_MODE.OnAnalogChange.Add( new InputChangeHandlerWrapper( CLEAR_PRESET_MODE_OnChange, false ) );
+        STORE_PRESET_MODE.OnAnalogChange.Add( new InputChangeHandlerWrapper( STORE_PRESET_MODE_OnChange, false ) );
+        RECALL_PRESET_MODE.OnAnalogChange.Add( new InputChangeHandlerWrapper( RECALL_PRESET_MODE_OnChange, false ) );
+        CLEAR_PRESET_SCENE.OnAnalogChange.Add( new InputChangeHandlerWrapper( CLEAR_PRESET_SCENE_OnChange, false ) );
+        STORE_PRESET_SCENE.OnAnalogChange.Add( new InputChangeHandlerWrapper( STORE_PRESET_SCENE_OnChange, false ) );
+        RECALL_PRESET_SCENE.OnAnalogChange.Add( new InputChangeHandlerWrapper( RECALL_PRESET_SCENE_OnChange, false ) );
         // All four OUTPUT entries share one handler, which tells them apart by the index that
         // changed.
         for( uint i = 0; i < 4; i++ )
-            OUTPUT[i+1].OnAnalogChange.Add( new InputChangeHandlerWrapper( OUTPUT_OnChange_7, false ) );
+            OUTPUT[i+1].OnAnalogChange.Add( new InputChangeHandlerWrapper( OUTPUT_OnChange, false ) );
             
-        ALL_OUTPUT.OnAnalogChange.Add( new InputChangeHandlerWrapper( ALL_OUTPUT_OnChange_8, false ) );
+        ALL_OUTPUT.OnAnalogChange.Add( new InputChangeHandlerWrapper( ALL_OUTPUT_OnChange, false ) );
         
         _SplusNVRAM.PopulateCustomAttributeList( true );
         
